@@ -16,7 +16,7 @@ namespace iPhBook
 {
     public class Form1 : Form {
 
-	static string AppPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+	static string AppPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
 	[DllImport("CoreDll.DLL", EntryPoint = "ImmSetOpenStatus", SetLastError = true)]
 	private static extern int WCE_ImmSetOpenStatus(IntPtr hMMC, int fOpen);
@@ -492,7 +492,7 @@ namespace iPhBook
 	{
 		if (LoadImage == null)
 		{
-			LoadImage = new Bitmap(AppPath + "\\Loading.png");
+			LoadImage = new Bitmap(System.IO.Path.Combine(AppPath, "Loading.png"));
 		}
 		
 
