@@ -208,7 +208,7 @@ namespace iPhBook
                     {
                         abook.CorpFurigana = contact.CompanyName;
                     }
-                    if (contact.YomiCompanyName.Length == 0) abook.CorpFurigana = " ";
+                    if (abook.CorpFurigana.Length == 0) abook.CorpFurigana = " ";
 
 
                     if (abook.Furigana.Length == 0) abook.Furigana = " ";

@@ -1,3 +1,4 @@
+using Microsoft.WindowsCE.Forms;
 using Xunit;
 
 namespace iPhBook.Tests
@@ -9,11 +10,31 @@ namespace iPhBook.Tests
         [Fact]
         public void StartShowsTheContactListAndTheGroups()
         {
-            Form1 form = App.Start(Contacts);
-            Assert.Equal(1, App.Get<int>(form, "ListNo"));
-            Assert.Equal(new[] { "a: alice Adams", "B: Bob Brown", "C: Carol Clark" }, App.Rows(form, 1));
-            Assert.Equal(new[] { "All Contacts", "Friends", "Work" }, App.Rows(form, 0));
-            form.Close();
+            SystemSettings.ScreenOrientation = ScreenOrientation.Angle90;
+            using (Form1 form = App.Start(Contacts))
+            {
+                Assert.False(form.Loading);
+                Assert.Equal(ScreenOrientation.Angle0, SystemSettings.ScreenOrientation);
+                Assert.Equal(1, App.ListNo(form));
+                Assert.Equal(new[] { "a: alice Adams", "B: Bob Brown", "C: Carol Clark" }, App.Rows(form, 1));
+                Assert.Equal(new[] { "All Contacts", "Friends", "Work" }, App.Rows(form, 0));
+            }
+        }
+
+        [Fact]
+        public void StartComesBackToTheRememberedGroupOrToTheGroupList()
+        {
+            using (Form1 form = App.Start(Contacts, "SelectGroup=1\nGroupNo=2\nItemLocation=1\n"))
+            {
+                Assert.Equal(1, App.ListNo(form));
+                Assert.Equal(new[] { "a: alice Adams", "C: Carol Clark" }, App.Rows(form, 1));
+                Assert.Equal(1, form.ItemTopIndex[1]);
+            }
+            using (Form1 form = App.Start(Contacts, "SelectGroup=0\nGroupNo=1\n"))
+            {
+                Assert.Equal(0, App.ListNo(form));
+                Assert.Equal(1, App.Selected(form, 0));
+            }
         }
     }
 }
