@@ -1193,9 +1193,9 @@ namespace iPhBook
                         break;
                 }
 
-                lenX.Remove(8);
+                lenX.RemoveAt(8);
                 lenX.Insert(0, 0);
-                lenY.Remove(8);
+                lenY.RemoveAt(8);
                 lenY.Insert(0, 0);
                 if (Math.Abs(sel_scroll_length) == 0) {
                     timer1.Enabled = false;
@@ -1393,9 +1393,9 @@ namespace iPhBook
                         }
                     }
                 } else {
-                    lenX.Remove(8);
+                    lenX.RemoveAt(8);
                     lenX.Insert(0, 0);
-                    lenY.Remove(8);
+                    lenY.RemoveAt(8);
                     lenY.Insert(0, 0);
 
                     s_y[ListNo] += (e.Y - Grid_Image4.Height) - PointerDownY;
@@ -1549,9 +1549,9 @@ namespace iPhBook
                     }
                 }
             } else {
-                lenX.Remove(8);
+                lenX.RemoveAt(8);
                 lenX.Insert(0, 0);
-                lenY.Remove(8);
+                lenY.RemoveAt(8);
                 lenY.Insert(0, 0);
 
                 sel_pos_y += (e.Y - LastPointerY);
@@ -2748,19 +2748,6 @@ namespace iPhBook
                         SelectedActionIndex = Ad.Count + Ad3.Count + Ad2.Count - 1;
                     }
 
-                } else if (e.KeyValue == init_back_key) {
-                    if (ListNo > 0) {
-                        SelectMode = false;
-                        ScrollMode = false;
-                        ListNo--;
-                        lenX[1] = 0;
-                        lenX[2] = 0;
-                        lenX[3] = 0;
-                        lenX[4] = 0;
-                        exflag = false;
-                        back_flag = false;
-                        timer1.Enabled = true;
-                    }
                 }
             } catch {
             }
