@@ -3404,7 +3404,7 @@ namespace iPhBook
                 l = ("SkinPath=" + init_skin_path.ToString());
                 sw.WriteLine(l);
 
-                l = ("ItemLocation=" + ItemTopIndex[ListNo].ToString());
+                l = ("ItemLocation=" + ItemTopIndex[1].ToString());
                 sw.WriteLine(l);
 
                 l = ("SelectGroup=" + Convert.ToString(init_select_group));
