@@ -1377,6 +1377,7 @@ namespace iPhBook
     }
 
     private void Form1_MouseMove(object sender, MouseEventArgs e) {
+        if (e.Button == MouseButtons.None) return;
         if (exflag == true) {
             if (ListNo < 2) {
                 if (scr_reverse) {

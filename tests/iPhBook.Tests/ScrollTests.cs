@@ -28,6 +28,18 @@ namespace iPhBook.Tests
         }
 
         [Fact]
+        public void PointerMovingWithNoButtonPressedLeavesTheListWhereItIs()
+        {
+            using (Form1 form = App.Start(App.Many(20)))
+            {
+                int[] before = { App.ListNo(form), form.ItemTopIndex[1], form.SelectedItemOffset[1], App.Get<int[]>(form, "s_y")[1] };
+                foreach (int y in new[] { 200, 100, 40 })
+                    App.Call(form, "Form1_MouseMove", form, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 100, y, 0));
+                Assert.Equal(before, new[] { App.ListNo(form), form.ItemTopIndex[1], form.SelectedItemOffset[1], App.Get<int[]>(form, "s_y")[1] });
+            }
+        }
+
+        [Fact]
         public void FlicksStopAtBothEnds()
         {
             using (Form1 form = App.Start(App.Many(20)))
