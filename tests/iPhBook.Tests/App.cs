@@ -75,9 +75,9 @@ namespace iPhBook.Tests
             return e;
         }
 
-        public static void Mouse(Form1 form, string handler, int x, int y)
+        public static void Mouse(Form1 form, string handler, int x, int y, MouseButtons button = MouseButtons.Left)
         {
-            Call(form, "Form1_" + handler, form, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Call(form, "Form1_" + handler, form, new MouseEventArgs(button, 1, x, y, 0));
         }
 
         public static void Tap(Form1 form, int x, int y)

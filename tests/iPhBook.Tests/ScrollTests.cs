@@ -34,7 +34,7 @@ namespace iPhBook.Tests
             {
                 int[] before = { App.ListNo(form), form.ItemTopIndex[1], form.SelectedItemOffset[1], App.Get<int[]>(form, "s_y")[1] };
                 foreach (int y in new[] { 200, 100, 40 })
-                    App.Call(form, "Form1_MouseMove", form, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 100, y, 0));
+                    App.Mouse(form, "MouseMove", 100, y, System.Windows.Forms.MouseButtons.None);
                 Assert.Equal(before, new[] { App.ListNo(form), form.ItemTopIndex[1], form.SelectedItemOffset[1], App.Get<int[]>(form, "s_y")[1] });
             }
         }
