@@ -8,9 +8,16 @@ using System.IO;
 
 namespace Microsoft.WindowsMobile.PocketOutlook
 {
-    public class OutlookSession
+    public class OutlookSession : IDisposable
     {
         public ContactFolder Contacts = new ContactFolder();
+
+        // Releases the pictures the session has read.
+        public void Dispose()
+        {
+            foreach (Contact contact in Contacts.Items)
+                if (contact.Picture != null) contact.Picture.Dispose();
+        }
     }
 
     public class ContactFolder

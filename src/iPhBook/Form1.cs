@@ -78,6 +78,7 @@ namespace iPhBook
                     }
                 }
             }
+            outlook.Dispose();
             categories.Sort();
             categories.Insert(0, language == Language.Japanese ? "すべての連絡先" : "All Contacts");
                 
@@ -106,6 +107,8 @@ namespace iPhBook
 	//全連絡先を取得する
 	public void ThreadProc2()
 	{
+            foreach (AddressBook a in Addr[1])
+                if (a.PhotoImage != null) a.PhotoImage.Dispose();
             Addr[1].Clear();
             if (ItemTopIndex[0] + SelectedItemOffset[0] < ItemCounts[0])
             {
@@ -136,7 +139,7 @@ namespace iPhBook
 
                 foreach (Contact contact in myCollection)
                 {
-                    if (useGroup && contact.Categories.IndexOf(category) == -1)
+                    if (useGroup && !Array.Exists(contact.Categories.Split(','), c => c.Trim() == category))
                     {
                         CNT++;
                         continue;
@@ -219,6 +222,7 @@ namespace iPhBook
                     Addr[1].Add(abook);
                     acnt = Addr[1].Count;
                 }
+                outlook.Dispose();
             }
             ItemCounts[1] = Addr[1].Count;
             ItemTopIndex[1] = 0;
@@ -499,7 +503,7 @@ namespace iPhBook
 		Bitmap temp_Image;
 		temp_Image = new Bitmap(ClientSize.Width, ClientSize.Height);
 		Graphics tg = Graphics.FromImage(temp_Image);
-		double rx = ClientSize.Width / 240;
+		double rx = (double)ClientSize.Width / 240;
 		
 		Rectangle rect = new Rectangle(0, 0, Convert.ToInt32(240 * rx), Convert.ToInt32(427 * rx));
 		
@@ -530,7 +534,7 @@ namespace iPhBook
 				draw = true;
 				g = Graphics.FromImage(Off_Image);
 				
-				g.FillRectangle(new SolidBrush(Color.White), 0,0,1920, Size.Height);
+				g.FillRectangle(Brushes.White, 0,0,1920, Size.Height);
 				
 				
 				Font NameFont = new Font(skin_fontname, (float)skin_fontsize, FontStyle.Regular);
@@ -694,15 +698,18 @@ namespace iPhBook
 								int cnt2 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count * tn + 8;
 								
 								int fs = skin_index_fontsize;
-								int h2 = Convert.ToInt32(g.MeasureString("A", new Font(skin_fontname, (float)fs, FontStyle.Bold)).Height);
+								Font IndexFont = new Font(skin_fontname, (float)fs, FontStyle.Bold);
+								int h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
 								int h3 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count;
 								while (h2 > h3)
 								{
 									fs--;
-									h2 = Convert.ToInt32(g.MeasureString("A", new Font(skin_fontname, (float)fs, FontStyle.Bold)).Height);
+									IndexFont.Dispose();
+									IndexFont = new Font(skin_fontname, (float)fs, FontStyle.Bold);
+									h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
 								}
-								Font IndexFont = new Font(skin_fontname, (float)fs, FontStyle.Bold);
 								g.DrawString(cc.ToString(), IndexFont, IndexBrush_N, cnt + ClientSize.Width - 28 / offset, cnt2 + Grid_Image4.Height);
+								IndexFont.Dispose();
 								tn++;
 							}
 						}
@@ -948,8 +955,10 @@ namespace iPhBook
 					string s = "";
 					string s2 = "";
 						
-					g.FillRectangle(new SolidBrush(Color.White), rect);
-					g.DrawRectangle(new Pen(Color.Black, 2), rect);
+					Pen HelpPen = new Pen(Color.Black, 2);
+					g.FillRectangle(Brushes.White, rect);
+					g.DrawRectangle(HelpPen, rect);
+					HelpPen.Dispose();
 					
 					if (ListNo < 2)
 					{
@@ -962,11 +971,29 @@ namespace iPhBook
 						s2 = (language == Language.Japanese) ? "ヘルプはメニューから消せます" : "I slide to the left to return to a list.";
 					}
 					
-					g.DrawString(s, new Font("Tahoma", 12, FontStyle.Regular), new SolidBrush(Color.Black), (s_x + (scVGA ? 8 : 4)), (ty - (scVGA ? 4 : 2)));
-					g.DrawString(s2, new Font("Tahoma", 10, FontStyle.Regular), new SolidBrush(Color.DarkGray), (s_x + (scVGA ? 8 : 4)), ty + (scVGA ? 28 : 14));
+					Font HelpFont = new Font("Tahoma", 12, FontStyle.Regular);
+					Font HelpFont2 = new Font("Tahoma", 10, FontStyle.Regular);
+					g.DrawString(s, HelpFont, Brushes.Black, (s_x + (scVGA ? 8 : 4)), (ty - (scVGA ? 4 : 2)));
+					g.DrawString(s2, HelpFont2, Brushes.DarkGray, (s_x + (scVGA ? 8 : 4)), ty + (scVGA ? 28 : 14));
+					HelpFont.Dispose();
+					HelpFont2.Dispose();
 					
 				}
 				
+				g.Dispose();
+				NameFont.Dispose();
+				TitleFont.Dispose();
+				BackFont.Dispose();
+				TelFont.Dispose();
+				LabelFont.Dispose();
+				FuriganaFont.Dispose();
+				CorpFont.Dispose();
+				NameBrush_N.Dispose();
+				NameBrush_R.Dispose();
+				LabelBrush.Dispose();
+				SelNameBrush.Dispose();
+				IndexBrush_N.Dispose();
+				IndexBrush_R.Dispose();
 				draw = false;
 			}
 			
@@ -1638,6 +1665,7 @@ namespace iPhBook
 					Ad.Clear();
 					Ad2.Clear();
 					Ad3.Clear();
+					if (PhotoImage != null) PhotoImage.Dispose();
 					PhotoImage = null;
 					if (contact.Picture != null)
 					{
@@ -1790,7 +1818,7 @@ namespace iPhBook
 					int sp = contact.BusinessAddressStreet.IndexOf(' ', 0);
 					int len = contact.BusinessAddressStreet.Length;
 					if (lf > 0) len = lf;
-					if (sp > 0 && sp < lf) len = lf;
+					if (sp > 0 && sp < lf) len = sp;
 					string mapAddr = "";
 					if (len > 0)
 						mapAddr = contact.BusinessAddressState + " " + contact.BusinessAddressCity + "\n" + contact.BusinessAddressStreet.Substring(0, len);
@@ -1811,7 +1839,7 @@ namespace iPhBook
 					sp = contact.HomeAddressStreet.IndexOf(' ', 0);
 					len = contact.HomeAddressStreet.Length;
 					if (lf > 0) len = lf;
-					if (sp > 0 && sp < lf) len = lf;
+					if (sp > 0 && sp < lf) len = sp;
 					if (len > 0)
 						mapAddr = contact.HomeAddressState + contact.HomeAddressCity + contact.HomeAddressStreet.Substring(0, len);
 					else
@@ -2028,11 +2056,19 @@ namespace iPhBook
 						}
 						sel_height = ny;
 					}
+					g.Dispose();
+					NameFont.Dispose();
+					TelFont.Dispose();
+					FuriganaFont.Dispose();
+					CorpFont.Dispose();
+					NameBrush.Dispose();
+					LabelBrush.Dispose();
 				}
 				catch
 				{
 				}
 			}
+			outlook.Dispose();
 		}
 		catch
 		{

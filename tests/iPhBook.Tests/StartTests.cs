@@ -18,6 +18,8 @@ namespace iPhBook.Tests
                 Assert.Equal(1, App.ListNo(form));
                 Assert.Equal(new[] { "a: alice Adams", "B: Bob Brown", "C: Carol Clark" }, App.Rows(form, 1));
                 Assert.Equal(new[] { "All Contacts", "Friends", "Work" }, App.Rows(form, 0));
+                App.Tick(form, 1);
+                Assert.Throws<System.ArgumentException>(() => App.Get<System.Drawing.Graphics>(form, "g").DpiX); // each frame releases its Graphics
             }
         }
 
