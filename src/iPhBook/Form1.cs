@@ -135,13 +135,13 @@ namespace iPhBook
                 {
                     useGroup = false;
                 }
-                int CNT = 0;
+                int index = 0;
 
                 foreach (Contact contact in myCollection)
                 {
                     if (useGroup && !Array.Exists(contact.Categories.Split(','), c => c.Trim() == category))
                     {
-                        CNT++;
+                        index++;
                         continue;
                     }
                     AddressBook abook = new AddressBook(ref NameSort);
@@ -216,8 +216,8 @@ namespace iPhBook
 
                     if (abook.Furigana.Length == 0) abook.Furigana = " ";
                     abook.Corpolation = contact.CompanyName.ToString();
-                    abook.POIndex = CNT;
-                    CNT++;
+                    abook.POIndex = index;
+                    index++;
                     abook.TelType = 0;
                     Addr[1].Add(abook);
                     acnt = Addr[1].Count;
@@ -596,20 +596,20 @@ namespace iPhBook
 							adr_copy.AddRange(Addr[j].GetRange(ItemTopIndex[j], maxlines));
 						}
 						
-						foreach (AddressBook aaa in adr_copy)
+						foreach (AddressBook abook in adr_copy)
 						{
-							if (aaa != null)
+							if (abook != null)
 							{
 								//描画
 								if (j == 1)
 								{
 									if (x == 0)
 									{
-										inv1 = aaa.IndexChar.ToString();
+										inv1 = abook.IndexChar.ToString();
 									}
 									else if (x <= 2)
 									{
-										if (x == 1) inv2 = aaa.IndexChar.ToString();
+										if (x == 1) inv2 = abook.IndexChar.ToString();
 										int ny2 = y + Grid_Image.Height + Grid_Image4.Height;
 										if (indexH == false) ny2 -= Grid_Image3.Height;
 										if (ny2 > Grid_Image4.Height) ny2 = Grid_Image4.Height;
@@ -622,22 +622,22 @@ namespace iPhBook
 									//連絡先一件だけだとインデックスがつかないのでオリジナルで追加
 									if (adr_copy.Count == 1)
 									{
-										if (aaa.TelType == 0)
+										if (abook.TelType == 0)
 										{
 											ny -= Grid_Image3.Height;
 											if (x == 0) indexH = true;
 											g.DrawImage(Grid_Image3, cnt, y + ny);
-											g.DrawString(aaa.IndexChar.ToString(), LabelFont, LabelBrush, cnt + skin_left_margin + skin_label_left, y + ny + skin_label_top / offset);
+											g.DrawString(abook.IndexChar.ToString(), LabelFont, LabelBrush, cnt + skin_left_margin + skin_label_left, y + ny + skin_label_top / offset);
 											ny = ny + Grid_Image3.Height;
 										}
 									}
 									
 									
-									if (aaa.TelType == 1)
+									if (abook.TelType == 1)
 									{
 										if (x == 0) indexH = true;
 										g.DrawImage(Grid_Image3, cnt, y + ny);
-										g.DrawString(aaa.IndexChar.ToString(), LabelFont, LabelBrush, cnt + skin_left_margin + skin_label_left, y + ny + skin_label_top / offset);
+										g.DrawString(abook.IndexChar.ToString(), LabelFont, LabelBrush, cnt + skin_left_margin + skin_label_left, y + ny + skin_label_top / offset);
 										ny = ny + Grid_Image3.Height;
 									}
 								}
@@ -653,15 +653,15 @@ namespace iPhBook
 									NameBrush = NameBrush_N;
 								}
 								int picw = 0;
-								if (aaa.PhotoImage != null)
+								if (abook.PhotoImage != null)
 								{
-									picw = aaa.PhotoImage.Width;
-									g.DrawImage(aaa.PhotoImage, cnt, y + ny);
+									picw = abook.PhotoImage.Width;
+									g.DrawImage(abook.PhotoImage, cnt, y + ny);
 								}
 
 								string nameStr;
 
-								nameStr = nameorder == 0 ? aaa.FirstName + " " + aaa.LastName : aaa.LastName + " " + aaa.FirstName;
+								nameStr = nameorder == 0 ? abook.FirstName + " " + abook.LastName : abook.LastName + " " + abook.FirstName;
 								
 								string newStr = nameStr;
 								while (Convert.ToInt32(g.MeasureString(nameStr + "...", NameFont).Width) > (460 - picw))
@@ -674,9 +674,9 @@ namespace iPhBook
 								if (j == 1)
 								{
 									if (UseFurigana)
-										g.DrawString(aaa.Furigana, FuriganaFont, NameBrush, cnt + picw + skin_left_margin + skin_address_left, y + ny + skin_furigana_top / offset);
+										g.DrawString(abook.Furigana, FuriganaFont, NameBrush, cnt + picw + skin_left_margin + skin_address_left, y + ny + skin_furigana_top / offset);
 									if (UseCorp)
-										g.DrawString(aaa.Corpolation, CorpFont, NameBrush, cnt + picw + skin_left_margin + skin_address_left, y + ny + skin_corp_top / offset);
+										g.DrawString(abook.Corpolation, CorpFont, NameBrush, cnt + picw + skin_left_margin + skin_address_left, y + ny + skin_corp_top / offset);
 								}
 
 								x++;
@@ -792,17 +792,17 @@ namespace iPhBook
 									g.DrawImage(Sel_Middle_Normal_Image_B, new Rectangle(cnt - 1, n2 + ny - 1, Sel_Middle_Normal_Image_B.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_B.Width, Sel_Middle_Normal_Image_B.Height), GraphicsUnit.Pixel);
 									n2 += th - 1;
 									
-									int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + nwww, ny + skin_telno_top);
-									string mg = abook.TelNo;
+									int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + labelLeft, ny + skin_telno_top);
+									string telStr = abook.TelNo;
 									bool flag = false;
-									while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+									while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 									{
 										flag = true;
-										mg = mg.Remove(mg.Length - 1, 1);
+										telStr = telStr.Remove(telStr.Length - 1, 1);
 									}
-									if (flag) mg = mg + "...";
-									g.DrawString(mg, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
+									if (flag) telStr = telStr + "...";
+									g.DrawString(telStr, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
 									
 									if (n1 == Ad.Count - 1)
 									{
@@ -839,17 +839,17 @@ namespace iPhBook
 									g.DrawImage(Sel_Middle_Normal_Image_B, new Rectangle(cnt - 1, n2 + ny - 1, Sel_Middle_Normal_Image_B.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_B.Width, Sel_Middle_Normal_Image_B.Height), GraphicsUnit.Pixel);
 									n2 += th - 1;
 									
-									int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + nwww, ny + skin_telno_top);
-									string mg = abook.TelNo;
+									int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + labelLeft, ny + skin_telno_top);
+									string telStr = abook.TelNo;
 									bool flag = false;
-									while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+									while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 									{
 										flag = true;
-										mg = mg.Remove(mg.Length - 1, 1);
+										telStr = telStr.Remove(telStr.Length - 1, 1);
 									}
-									if (flag) mg = mg + "...";
-									g.DrawString(mg, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
+									if (flag) telStr = telStr + "...";
+									g.DrawString(telStr, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
 									
 									if (n1 == Ad.Count + Ad3.Count - 1)
 									{
@@ -885,17 +885,17 @@ namespace iPhBook
 									g.DrawImage(Sel_Middle_Normal_Image_B, new Rectangle(cnt - 1, n2 + ny - 1, Sel_Middle_Normal_Image_B.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_B.Width, Sel_Middle_Normal_Image_B.Height), GraphicsUnit.Pixel);
 									n2 += th - 1;
 									
-									int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + nwww, ny + skin_telno_top);
-									string mg = abook.TelNo;
+									int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+									g.DrawString(abook.Label, TelFont, SelNameBrush, cnt + labelLeft, ny + skin_telno_top);
+									string telStr = abook.TelNo;
 									bool flag = false;
-									while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+									while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 									{
 										flag = true;
-										mg = mg.Remove(mg.Length - 1, 1);
+										telStr = telStr.Remove(telStr.Length - 1, 1);
 									}
-									if (flag) mg = mg + "...";
-									g.DrawString(mg, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
+									if (flag) telStr = telStr + "...";
+									g.DrawString(telStr, TelFont, SelNameBrush, cnt + skin_telno_left, ny + skin_telno_top);
 									
 									if (n1 == Ad.Count + Ad3.Count + Ad2.Count - 1)
 									{
@@ -1932,17 +1932,17 @@ namespace iPhBook
 							g.DrawImage(Sel_Middle_Normal_Image_W, new Rectangle(left - 1, n2 + ny - 1, Sel_Middle_Normal_Image_W.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_W.Width, Sel_Middle_Normal_Image_W.Height), GraphicsUnit.Pixel);
 							n2 += th - 1;
 
-							int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-							g.DrawString(abook.Label, TelFont, LabelBrush, left + nwww, ny + skin_telno_top);
-							string mg = abook.TelNo;
+							int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+							g.DrawString(abook.Label, TelFont, LabelBrush, left + labelLeft, ny + skin_telno_top);
+							string telStr = abook.TelNo;
 							bool flag = false;
-							while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+							while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 							{
 								flag = true;
-								mg = mg.Remove(mg.Length - 1, 1);
+								telStr = telStr.Remove(telStr.Length - 1, 1);
 							}
-							if (flag) mg = mg + "...";
-							g.DrawString(mg, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
+							if (flag) telStr = telStr + "...";
+							g.DrawString(telStr, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
 
 							if (n1 == Ad.Count - 1)
 							{
@@ -1979,17 +1979,17 @@ namespace iPhBook
 								g.DrawImage(Sel_Middle_Normal_Image_W, new Rectangle(left - 1, n2 + ny - 1, Sel_Middle_Normal_Image_W.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_W.Width, Sel_Middle_Normal_Image_W.Height), GraphicsUnit.Pixel);
 								n2 += th - 1;
 
-								int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-								g.DrawString(abook.Label, TelFont, LabelBrush, left + nwww, ny + skin_telno_top);
-								string mg = abook.TelNo;
+								int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+								g.DrawString(abook.Label, TelFont, LabelBrush, left + labelLeft, ny + skin_telno_top);
+								string telStr = abook.TelNo;
 								bool flag = false;
-								while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+								while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 								{
 									flag = true;
-									mg = mg.Remove(mg.Length - 1, 1);
+									telStr = telStr.Remove(telStr.Length - 1, 1);
 								}
-								if (flag) mg = mg + "...";
-								g.DrawString(mg, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
+								if (flag) telStr = telStr + "...";
+								g.DrawString(telStr, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
 
 								if (n1 == Ad.Count + Ad3.Count - 1)
 								{
@@ -2027,17 +2027,17 @@ namespace iPhBook
 								g.DrawImage(Sel_Middle_Normal_Image_W, new Rectangle(left - 1, n2 + ny - 1, Sel_Middle_Normal_Image_W.Width, th), new Rectangle(0, 0, Sel_Middle_Normal_Image_W.Width, Sel_Middle_Normal_Image_W.Height), GraphicsUnit.Pixel);
 								n2 += th - 1;
 
-								int nwww = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
-								g.DrawString(abook.Label, TelFont, LabelBrush, left + nwww, ny + skin_telno_top);
-								string mg = abook.TelNo;
+								int labelLeft = skin_tellabel_right - Convert.ToInt32(g.MeasureString(abook.Label, TelFont).Width);
+								g.DrawString(abook.Label, TelFont, LabelBrush, left + labelLeft, ny + skin_telno_top);
+								string telStr = abook.TelNo;
 								bool flag = false;
-								while (Convert.ToInt32(g.MeasureString(mg + "...", TelFont).Width) > skin_telno_width)
+								while (Convert.ToInt32(g.MeasureString(telStr + "...", TelFont).Width) > skin_telno_width)
 								{
 									flag = true;
-									mg = mg.Remove(mg.Length - 1, 1);
+									telStr = telStr.Remove(telStr.Length - 1, 1);
 								}
-								if (flag) mg = mg + "...";
-								g.DrawString(mg, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
+								if (flag) telStr = telStr + "...";
+								g.DrawString(telStr, TelFont, NameBrush, left + skin_telno_left, ny + skin_telno_top);
 
 								if (n1 == Ad.Count + Ad3.Count + Ad2.Count - 1)
 								{
@@ -3038,7 +3038,7 @@ namespace iPhBook
 
     private void ChangeSkin() {
         string skin_path = init_skin_path + "\\skin.txt";
-        string temp = init_skin_path;
+        string skin_dir = init_skin_path;
         //default
 
         if (ClientSize.Width == 320) {
@@ -3046,23 +3046,23 @@ namespace iPhBook
             scVGA = false;
 
             skin_path = default_skin_path_square + "\\skin.txt";
-            temp = default_skin_path_square;
+            skin_dir = default_skin_path_square;
         } else if (ClientSize.Width > 240) {
             scVGA = true;
 
             skin_path = default_skin_path_vga + "\\skin.txt";
-            temp = default_skin_path_vga;
+            skin_dir = default_skin_path_vga;
         } else {
             scVGA = false;
 
             skin_path = default_skin_path_qvga + "\\skin.txt";
-            temp = default_skin_path_qvga;
+            skin_dir = default_skin_path_qvga;
         }
 
         if ((init_skin_path != default_skin_path_vga) && (init_skin_path != default_skin_path_qvga) && (init_skin_path != default_skin_path_square)) {
             if (System.IO.File.Exists(init_skin_path + "\\skin.txt")) {
                 skin_path = init_skin_path + "\\skin.txt";
-                temp = init_skin_path;
+                skin_dir = init_skin_path;
             }
         }
 
@@ -3223,12 +3223,12 @@ namespace iPhBook
                                         skin_search_map_app = str2[1].ToString();
                                         break;
                                     case "SearchMap_Query":
-                                        bool AtLeastOneouple = false;
+                                        bool needSeparator = false;
                                         skin_search_map_query = "";
-                                        for (int listcnt1 = 1; listcnt1 < str2.Length; listcnt1++) {
-                                            skin_search_map_query += (AtLeastOneouple) ? "=" : "";
-                                            AtLeastOneouple = true;
-                                            skin_search_map_query += str2[listcnt1].ToString();
+                                        for (int part = 1; part < str2.Length; part++) {
+                                            skin_search_map_query += (needSeparator) ? "=" : "";
+                                            needSeparator = true;
+                                            skin_search_map_query += str2[part].ToString();
                                         }
 
                                         break;
@@ -3267,82 +3267,82 @@ namespace iPhBook
 
 
             bool flag = true;
-            if (System.IO.File.Exists(temp + "\\back.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\normal.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\select.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\label.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\bar.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\top_r_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\top_r_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\top_s_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\top_s_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\middle_n_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\middle_n_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\bottom_r_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\bottom_r_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\bottom_s_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\bottom_s_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(temp + "\\no_photo.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\back.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\normal.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\select.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\label.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\bar.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\top_r_w.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\top_r_b.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\top_s_w.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\top_s_b.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\middle_n_w.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\middle_n_b.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\bottom_r_w.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\bottom_r_b.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\bottom_s_w.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\bottom_s_b.png")) { } else { flag = false; }
+            if (System.IO.File.Exists(skin_dir + "\\no_photo.png")) { } else { flag = false; }
 
             if (flag) {
-                System.IO.FileStream fs = new System.IO.FileStream((temp + "\\back.png"), System.IO.FileMode.Open);
+                System.IO.FileStream fs = new System.IO.FileStream((skin_dir + "\\back.png"), System.IO.FileMode.Open);
                 Back_Image = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\normal.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\normal.png"), System.IO.FileMode.Open);
                 Grid_Image = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\select.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\select.png"), System.IO.FileMode.Open);
                 Grid_Image2 = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\label.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\label.png"), System.IO.FileMode.Open);
                 Grid_Image3 = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\bar.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\bar.png"), System.IO.FileMode.Open);
                 Grid_Image4 = new Bitmap(fs);
                 fs.Close();
 
-                if (System.IO.File.Exists(temp + "\\bar2.png")) {
-                    fs = new System.IO.FileStream((temp + "\\bar2.png"), System.IO.FileMode.Open);
+                if (System.IO.File.Exists(skin_dir + "\\bar2.png")) {
+                    fs = new System.IO.FileStream((skin_dir + "\\bar2.png"), System.IO.FileMode.Open);
                     Grid_Image5 = new Bitmap(fs);
                     fs.Close();
                 } else {
-                    fs = new System.IO.FileStream((temp + "\\bar.png"), System.IO.FileMode.Open);
+                    fs = new System.IO.FileStream((skin_dir + "\\bar.png"), System.IO.FileMode.Open);
                     Grid_Image5 = new Bitmap(fs);
                     fs.Close();
                 }
 
-                fs = new System.IO.FileStream((temp + "\\top_r_w.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\top_r_w.png"), System.IO.FileMode.Open);
                 Sel_Top_Round_Image_W = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\top_r_b.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\top_r_b.png"), System.IO.FileMode.Open);
                 Sel_Top_Round_Image_B = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\top_s_w.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\top_s_w.png"), System.IO.FileMode.Open);
                 Sel_Top_Square_Image_W = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\top_s_b.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\top_s_b.png"), System.IO.FileMode.Open);
                 Sel_Top_Square_Image_B = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\middle_n_w.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\middle_n_w.png"), System.IO.FileMode.Open);
                 Sel_Middle_Normal_Image_W = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\middle_n_b.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\middle_n_b.png"), System.IO.FileMode.Open);
                 Sel_Middle_Normal_Image_B = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\bottom_r_w.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\bottom_r_w.png"), System.IO.FileMode.Open);
                 Sel_Bottom_Round_Image_W = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\bottom_r_b.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\bottom_r_b.png"), System.IO.FileMode.Open);
                 Sel_Bottom_Round_Image_B = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\bottom_s_w.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\bottom_s_w.png"), System.IO.FileMode.Open);
                 Sel_Bottom_Square_Image_W = new Bitmap(fs);
                 fs.Close();
-                fs = new System.IO.FileStream((temp + "\\bottom_s_b.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\bottom_s_b.png"), System.IO.FileMode.Open);
                 Sel_Bottom_Square_Image_B = new Bitmap(fs);
                 fs.Close();
 
-                fs = new System.IO.FileStream((temp + "\\no_photo.png"), System.IO.FileMode.Open);
+                fs = new System.IO.FileStream((skin_dir + "\\no_photo.png"), System.IO.FileMode.Open);
                 No_Photo_Image = new Bitmap(fs);
                 fs.Close();
 
