@@ -148,24 +148,24 @@ namespace iPhBook
 
                     if (contact.FirstName.Length == 0 && contact.LastName.Length == 0)
                     {
-                        abook.FirstName = contact.Nickname.ToString();
+                        abook.FirstName = contact.Nickname;
                         abook.LastName = "";
-                        abook.Furigana = contact.Nickname.ToString();
+                        abook.Furigana = contact.Nickname;
                     }
                     else
                     {
-                        abook.FirstName = contact.FirstName.ToString();
-                        abook.LastName = contact.LastName.ToString();
+                        abook.FirstName = contact.FirstName;
+                        abook.LastName = contact.LastName;
                         if (nameorder == Order.Last_First)
                         {
                             if (init_yomi_not_use)
-                                abook.Furigana = contact.LastName.ToString() + " " + contact.FirstName.ToString();
+                                abook.Furigana = contact.LastName + " " + contact.FirstName;
                             else
-                                abook.Furigana = contact.YomiLastName.ToString() + " " + contact.YomiFirstName.ToString();
+                                abook.Furigana = contact.YomiLastName + " " + contact.YomiFirstName;
                         }
                         else
                         {
-                            abook.Furigana = contact.FirstName.ToString() + " " + contact.LastName.ToString();
+                            abook.Furigana = contact.FirstName + " " + contact.LastName;
                         }
                     }
 
@@ -182,9 +182,9 @@ namespace iPhBook
                                     rate = ((double)(Grid_Image.Height - skin_picture_margin * 2)) / 3 * 4 / w;
                                 else
                                     rate = ((double)(Grid_Image.Height - skin_picture_margin * 2)) / h;
-                                abook.PhotoImage = new Bitmap((int)(Math.Round((double)w * rate)), (int)(Math.Round((double)h * rate)));
+                                abook.PhotoImage = new Bitmap((int)Math.Round(w * rate), (int)Math.Round(h * rate));
                                 Graphics g2 = Graphics.FromImage(abook.PhotoImage);
-                                Rectangle crect = new Rectangle(0, 0, (int)Math.Round((double)w * rate), (int)Math.Round((double)h * rate));
+                                Rectangle crect = new Rectangle(0, 0, (int)Math.Round(w * rate), (int)Math.Round(h * rate));
                                 g2.DrawImage(contact.Picture, crect, new Rectangle(0, 0, contact.Picture.Width, contact.Picture.Height), GraphicsUnit.Pixel);
                                 g2.Dispose();
                             }
@@ -215,7 +215,7 @@ namespace iPhBook
 
 
                     if (abook.Furigana.Length == 0) abook.Furigana = " ";
-                    abook.Corpolation = contact.CompanyName.ToString();
+                    abook.Corpolation = contact.CompanyName;
                     abook.POIndex = index;
                     index++;
                     abook.TelType = 0;
@@ -537,13 +537,13 @@ namespace iPhBook
 				g.FillRectangle(Brushes.White, 0,0,1920, Size.Height);
 				
 				
-				Font NameFont = new Font(skin_fontname, (float)skin_fontsize, FontStyle.Regular);
-				Font TitleFont = new Font(skin_fontname, (float)skin_menu_fontsize, FontStyle.Regular);
-				Font BackFont = new Font(skin_fontname, (float)skin_back_fontsize, FontStyle.Regular);
-				Font TelFont = new Font(skin_fontname, (float)skin_telno_fontsize, FontStyle.Regular);
-				Font LabelFont = new Font(skin_fontname, (float)skin_label_fontsize, FontStyle.Regular);
-				Font FuriganaFont = new Font(skin_fontname, (float)skin_furigana_fontsize, FontStyle.Regular);
-				Font CorpFont = new Font(skin_fontname, (float)skin_corp_fontsize, FontStyle.Regular);
+				Font NameFont = new Font(skin_fontname, skin_fontsize, FontStyle.Regular);
+				Font TitleFont = new Font(skin_fontname, skin_menu_fontsize, FontStyle.Regular);
+				Font BackFont = new Font(skin_fontname, skin_back_fontsize, FontStyle.Regular);
+				Font TelFont = new Font(skin_fontname, skin_telno_fontsize, FontStyle.Regular);
+				Font LabelFont = new Font(skin_fontname, skin_label_fontsize, FontStyle.Regular);
+				Font FuriganaFont = new Font(skin_fontname, skin_furigana_fontsize, FontStyle.Regular);
+				Font CorpFont = new Font(skin_fontname, skin_corp_fontsize, FontStyle.Regular);
 				
 				Brush NameBrush;
 				Brush NameBrush_N = new SolidBrush(Color.FromArgb(skin_normal_color_r, skin_normal_color_g, skin_normal_color_b));
@@ -698,14 +698,14 @@ namespace iPhBook
 								int cnt2 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count * tn + 8;
 								
 								int fs = skin_index_fontsize;
-								Font IndexFont = new Font(skin_fontname, (float)fs, FontStyle.Bold);
+								Font IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
 								int h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
 								int h3 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count;
 								while (h2 > h3)
 								{
 									fs--;
 									IndexFont.Dispose();
-									IndexFont = new Font(skin_fontname, (float)fs, FontStyle.Bold);
+									IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
 									h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
 								}
 								g.DrawString(cc.ToString(), IndexFont, IndexBrush_N, cnt + ClientSize.Width - 28 / offset, cnt2 + Grid_Image4.Height);
@@ -1049,7 +1049,7 @@ namespace iPhBook
 
                     ScrollFrameCounter++;
                     if (ScrollFrameCounter > 3) ScrollFrameCounter = 0;
-                    s_y[ListNo] -= (int)(Math.Abs(move / 2)) * dir;
+                    s_y[ListNo] -= Math.Abs(move / 2) * dir;
                     mod = move % 2;
                     switch (ScrollFrameCounter) {
                         case 0:
@@ -1206,7 +1206,7 @@ namespace iPhBook
 
                 ScrollFrameCounter++;
                 if (ScrollFrameCounter > 3) ScrollFrameCounter = 0;
-                sel_pos_y -= (int)(Math.Abs(move / 2)) * dir;
+                sel_pos_y -= Math.Abs(move / 2) * dir;
                 mod = move % 2;
                 switch (ScrollFrameCounter) {
                     case 0:
@@ -1678,9 +1678,9 @@ namespace iPhBook
 								rate = ((double)(Grid_Image4.Height - skin_picture_margin * 2)) / 3 * 4 / w;
 							else
 								rate = ((double)(Grid_Image4.Height - skin_picture_margin * 2)) / h;
-							PhotoImage = new Bitmap((int)(Math.Round((double)w * rate)), (int)(Math.Round((double)h * rate)));
+							PhotoImage = new Bitmap((int)Math.Round(w * rate), (int)Math.Round(h * rate));
 							Graphics g2 = Graphics.FromImage(PhotoImage);
-							Rectangle crect = new Rectangle(0, 0, (int)Math.Round((double)w * rate), (int)Math.Round((double)h * rate));
+							Rectangle crect = new Rectangle(0, 0, (int)Math.Round(w * rate), (int)Math.Round(h * rate));
 							g2.DrawImage(contact.Picture, crect, new Rectangle(0, 0, contact.Picture.Width, contact.Picture.Height), GraphicsUnit.Pixel);
 							g2.Dispose();
 						}
@@ -1858,10 +1858,10 @@ namespace iPhBook
 				try
 				{
 					g = Graphics.FromImage(Off_Image2);
-					Font NameFont = new Font(skin_fontname, (float)skin_fontsize, FontStyle.Regular);
-					Font TelFont = new Font(skin_fontname, (float)skin_telno_fontsize, FontStyle.Regular);
-					Font FuriganaFont = new Font(skin_fontname, (float)skin_furigana_fontsize, FontStyle.Regular);
-					Font CorpFont = new Font(skin_fontname, (float)skin_corp_fontsize, FontStyle.Regular);
+					Font NameFont = new Font(skin_fontname, skin_fontsize, FontStyle.Regular);
+					Font TelFont = new Font(skin_fontname, skin_telno_fontsize, FontStyle.Regular);
+					Font FuriganaFont = new Font(skin_fontname, skin_furigana_fontsize, FontStyle.Regular);
+					Font CorpFont = new Font(skin_fontname, skin_corp_fontsize, FontStyle.Regular);
 					Brush NameBrush = new SolidBrush(Color.FromArgb(skin_normal_color_r, skin_normal_color_g, skin_normal_color_b));
 					Brush LabelBrush = new SolidBrush(Color.FromArgb(skin_index_color_r, skin_index_color_g, skin_index_color_b));
 
@@ -3196,39 +3196,39 @@ namespace iPhBook
                                         skin_picture_margin = Int32.Parse(str2[1]);
                                         break;
                                     case "Tel_Header":
-                                        skin_tel_header = str2[1].ToString();
+                                        skin_tel_header = str2[1];
                                         break;
                                     case "Sms_Header":
-                                        skin_sms_header = str2[1].ToString();
+                                        skin_sms_header = str2[1];
                                         break;
                                     case "Mail_Header":
-                                        skin_mail_header = str2[1].ToString();
+                                        skin_mail_header = str2[1];
                                         break;
                                     case "Web_Header":
-                                        skin_web_header = str2[1].ToString();
+                                        skin_web_header = str2[1];
                                         break;
                                     case "Tel_App":
-                                        skin_tel_app = str2[1].ToString();
+                                        skin_tel_app = str2[1];
                                         break;
                                     case "Sms_App":
-                                        skin_sms_app = str2[1].ToString();
+                                        skin_sms_app = str2[1];
                                         break;
                                     case "Mail_App":
-                                        skin_mail_app = str2[1].ToString();
+                                        skin_mail_app = str2[1];
                                         break;
                                     case "Web_App":
-                                        skin_web_app = str2[1].ToString();
+                                        skin_web_app = str2[1];
                                         break;
                                     case "SearchMap_App":
-                                        skin_search_map_app = str2[1].ToString();
+                                        skin_search_map_app = str2[1];
                                         break;
                                     case "SearchMap_Query":
                                         bool needSeparator = false;
                                         skin_search_map_query = "";
                                         for (int part = 1; part < str2.Length; part++) {
-                                            skin_search_map_query += (needSeparator) ? "=" : "";
+                                            skin_search_map_query += needSeparator ? "=" : "";
                                             needSeparator = true;
-                                            skin_search_map_query += str2[part].ToString();
+                                            skin_search_map_query += str2[part];
                                         }
 
                                         break;
@@ -3355,7 +3355,7 @@ namespace iPhBook
                     rate=((double)(Grid_Image4.Height-skin_picture_margin*2))/3*4/nw;
                 else
                     rate=((double)(Grid_Image4.Height-skin_picture_margin*2))/nh;
-                No_Photo_Image2 = new Bitmap((int)(Math.Round((double)nw * rate)), (int)(Math.Round((double)nh * rate)));
+                No_Photo_Image2 = new Bitmap((int)Math.Round(nw * rate), (int)Math.Round(nh * rate));
                 Graphics g2 = Graphics.FromImage(No_Photo_Image2);
                 Rectangle crect = new Rectangle(0, 0, No_Photo_Image2.Width, No_Photo_Image2.Height);
                 g2.DrawImage(No_Photo_Image, crect, new Rectangle(0, 0, No_Photo_Image.Width, No_Photo_Image.Height), GraphicsUnit.Pixel);
@@ -3438,7 +3438,7 @@ namespace iPhBook
             using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ps, false, (language == Language.Japanese) ? Encoding.UTF8 : Encoding.ASCII)) {
                 string l;
 
-                l = ("SkinPath=" + init_skin_path.ToString());
+                l = ("SkinPath=" + init_skin_path);
                 sw.WriteLine(l);
 
                 l = ("ItemLocation=" + ItemTopIndex[1].ToString());
