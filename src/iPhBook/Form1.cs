@@ -3438,98 +3438,73 @@ namespace iPhBook
             using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ps, false, (language == Language.Japanese) ? Encoding.UTF8 : Encoding.ASCII)) {
                 string l;
 
-                l = ("SkinPath=" + init_skin_path);
-                sw.WriteLine(l);
+                sw.WriteLine("SkinPath=" + init_skin_path);
 
-                l = ("ItemLocation=" + ItemTopIndex[1].ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("ItemLocation=" + ItemTopIndex[1].ToString());
 
-                l = ("SelectGroup=" + Convert.ToString(init_select_group));
-                sw.WriteLine(l);
+                sw.WriteLine("SelectGroup=" + Convert.ToString(init_select_group));
 
-                l = ("GroupNo=" + (ItemTopIndex[0] + SelectedItemOffset[0]).ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("GroupNo=" + (ItemTopIndex[0] + SelectedItemOffset[0]).ToString());
 
-                l = ("LRSense=" + init_lr_sense.ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("LRSense=" + init_lr_sense.ToString());
 
-                l = ("SortType=" + (NameSort ? "1" : "0"));
-                sw.WriteLine(l);
+                sw.WriteLine("SortType=" + (NameSort ? "1" : "0"));
 
-                l = ("YomiNotUse=" + (init_yomi_not_use ? "1" : "0"));
-                sw.WriteLine(l);
+                sw.WriteLine("YomiNotUse=" + (init_yomi_not_use ? "1" : "0"));
 
-                l = ("AutoClose=" + init_auto_close.ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("AutoClose=" + init_auto_close.ToString());
 
-                l = ("UpKeyCode=" + Convert.ToString(init_up_key, 16));
-                sw.WriteLine(l);
+                sw.WriteLine("UpKeyCode=" + Convert.ToString(init_up_key, 16));
 
-                l = ("DownKeyCode=" + Convert.ToString(init_down_key, 16));
-                sw.WriteLine(l);
+                sw.WriteLine("DownKeyCode=" + Convert.ToString(init_down_key, 16));
 
-                l = ("EnterKeyCode=" + Convert.ToString(init_enter_key, 16));
-                sw.WriteLine(l);
+                sw.WriteLine("EnterKeyCode=" + Convert.ToString(init_enter_key, 16));
 
-                l = ("BackKeyCode=" + Convert.ToString(init_back_key, 16));
-                sw.WriteLine(l);
+                sw.WriteLine("BackKeyCode=" + Convert.ToString(init_back_key, 16));
 
                 switch (init_use_device) {
                     case Form1.DeviceType.HybridWzero3:
-                        l = ("UseDeviceType=HybridW-ZERO3");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=HybridW-ZERO3");
                         break;
 
                     case Form1.DeviceType.Willcom03:
-                        l = ("UseDeviceType=Willcom03");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=Willcom03");
                         break;
 
                     case Form1.DeviceType.AdvancedWzero3es:
-                        l = ("UseDeviceType=Advanced/W-ZERO3es");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=Advanced/W-ZERO3es");
                         break;
 
                     case Form1.DeviceType.Wzero3:
-                        l = ("UseDeviceType=W-ZERO3");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=W-ZERO3");
                         break;
 
                     case Form1.DeviceType.SoftbankMobile:
-                        l = ("UseDeviceType=SoftbankMobile");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=SoftbankMobile");
                         break;
 
                     case Form1.DeviceType.EMobile_S21HT:
-                        l = ("UseDeviceType=EMobile_S21HT");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=EMobile_S21HT");
                         break;
 
                     case Form1.DeviceType.docomo_T01A:
-                        l = ("UseDeviceType=docomo_T01A");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=docomo_T01A");
                         break;
 
                     case Form1.DeviceType.Other:
-                        l = ("UseDeviceType=Other");
-                        sw.WriteLine(l);
+                        sw.WriteLine("UseDeviceType=Other");
                         break;
                 }
 
-                l = ("AutoStopSense=" + init_autostop_sense.ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("AutoStopSense=" + init_autostop_sense.ToString());
 
-                l = ("ScrollBarType=" + init_scroll_bar_type.ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("ScrollBarType=" + init_scroll_bar_type.ToString());
 
-                l = ("Help=" + init_help_mode.ToString());
-                sw.WriteLine(l);
+                sw.WriteLine("Help=" + init_help_mode.ToString());
 
-                l = ("NameOrder=" + ((nameorder == Order.First_Last) ? "0" : "1"));
-                sw.WriteLine(l);
+                sw.WriteLine("NameOrder=" + ((nameorder == Order.First_Last) ? "0" : "1"));
 
-                l = ("MailAccount=" + init_mail_account);
-                sw.WriteLine(l);
+                sw.WriteLine("MailAccount=" + init_mail_account);
 
 
                 if (kanpa) {
