@@ -948,8 +948,7 @@ namespace iPhBook
 				if (init_help_mode)
 				{
 					int ty = scVGA ? ClientSize.Height - 32 - 44 : ClientSize.Height - 16 - 22;
-					Rectangle rect=new Rectangle();
-					rect = new Rectangle((s_x + (scVGA ? 4 : 2)), ty, (scVGA ? 472 : (scSQ ? 312 : 236)), (scVGA ? 68 : 34));
+					Rectangle rect = new Rectangle((s_x + (scVGA ? 4 : 2)), ty, (scVGA ? 472 : (scSQ ? 312 : 236)), (scVGA ? 68 : 34));
 					
 					
 					string s = "";
@@ -2334,7 +2333,7 @@ namespace iPhBook
 				using (System.IO.StreamReader sr = new System.IO.StreamReader(ps))
 				{
 					string str;
-					string[] str2 = new string[3];
+					string[] str2;
 					while ((str = sr.ReadLine()) != null)
 					{
 						if (str.Length > 0)
@@ -2368,10 +2367,10 @@ namespace iPhBook
 										}
 										break;
 									case "SortType":
-										NameSort = (Int32.Parse(str2[1]) == 1) ? true : false;
+										NameSort = Int32.Parse(str2[1]) == 1;
 										break;
 									case "YomiNotUse":
-										init_yomi_not_use = (Int32.Parse(str2[1]) == 1) ? true : false;
+										init_yomi_not_use = Int32.Parse(str2[1]) == 1;
 										break;
 									case "AutoClose":
 										init_auto_close = bool.Parse(str2[1]);
@@ -2462,10 +2461,10 @@ namespace iPhBook
 		ScrollMode = false;
 		SelectMode = false;
 		menuItem40.Checked = init_help_mode;
-		UseFurigana = (skin_use_furigana.ToLower() == "true") ? true : false;
-		UseCorp = (skin_use_corp.ToLower() == "true") ? true : false;
-		UsePicture = (skin_show_picture.ToLower() == "true") ? true : false;
-        UseAbsPicture = (skin_abs_show_picture.ToLower() == "true") ? true : false;
+		UseFurigana = skin_use_furigana.ToLower() == "true";
+		UseCorp = skin_use_corp.ToLower() == "true";
+		UsePicture = skin_show_picture.ToLower() == "true";
+        UseAbsPicture = skin_abs_show_picture.ToLower() == "true";
 		FirstStart = true;
 	}
 
@@ -2508,9 +2507,9 @@ namespace iPhBook
 
         AddrSort(ref NameSort);
 
-        UseFurigana = (skin_use_furigana.ToLower() == "true") ? true : false;
-        UseCorp = (skin_use_corp.ToLower() == "true") ? true : false;
-        UsePicture = (skin_show_picture.ToLower() == "true") ? true : false;
+        UseFurigana = skin_use_furigana.ToLower() == "true";
+        UseCorp = skin_use_corp.ToLower() == "true";
+        UsePicture = skin_show_picture.ToLower() == "true";
 
 
         ScrollFrameCounter = 0;
@@ -2926,10 +2925,7 @@ namespace iPhBook
 	{
 		scroll_index[1].Clear();
 		scroll_index_no[1].Clear();
-		if(flag)
-		{	NameSort = true;}
-		else
-		{	NameSort = false;}
+		NameSort = flag;
 		foreach (AddressBook a in Addr[1])
 		{
 			a.namesort = flag;
@@ -3072,7 +3068,7 @@ namespace iPhBook
                 skin_version = 3;
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(skin_path, (language == Language.Japanese) ? Encoding.UTF8 : Encoding.ASCII)) {
                     string str;
-                    string[] str2 = new string[3];
+                    string[] str2;
                     while ((str = sr.ReadLine()) != null) {
                         if (str.Length > 0) {
                             if (str[0] != '#') {
@@ -3267,22 +3263,22 @@ namespace iPhBook
 
 
             bool flag = true;
-            if (System.IO.File.Exists(skin_dir + "\\back.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\normal.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\select.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\label.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\bar.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\top_r_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\top_r_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\top_s_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\top_s_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\middle_n_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\middle_n_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\bottom_r_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\bottom_r_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\bottom_s_w.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\bottom_s_b.png")) { } else { flag = false; }
-            if (System.IO.File.Exists(skin_dir + "\\no_photo.png")) { } else { flag = false; }
+            if (!System.IO.File.Exists(skin_dir + "\\back.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\normal.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\select.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\label.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\bar.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\top_r_w.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\top_r_b.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\top_s_w.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\top_s_b.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\middle_n_w.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\middle_n_b.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\bottom_r_w.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\bottom_r_b.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\bottom_s_w.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\bottom_s_b.png")) flag = false;
+            if (!System.IO.File.Exists(skin_dir + "\\no_photo.png")) flag = false;
 
             if (flag) {
                 System.IO.FileStream fs = new System.IO.FileStream((skin_dir + "\\back.png"), System.IO.FileMode.Open);
