@@ -87,7 +87,7 @@ namespace iPhBook
                 if (!string.IsNullOrEmpty(name))
                 {
                     AddressBook abook = new AddressBook(ref NameSort);
-                    if (nameorder == 0)
+                    if (nameorder == Order.First_Last)
                         abook.FirstName = name;
                     else
                         abook.LastName = name;
@@ -119,11 +119,11 @@ namespace iPhBook
                 string category = "";
                 try
                 {
-                    category = nameorder == 0 ? Addr[0][ItemTopIndex[0] + SelectedItemOffset[0]].FirstName : Addr[0][ItemTopIndex[0] + SelectedItemOffset[0]].LastName;
+                    category = nameorder == Order.First_Last ? Addr[0][ItemTopIndex[0] + SelectedItemOffset[0]].FirstName : Addr[0][ItemTopIndex[0] + SelectedItemOffset[0]].LastName;
                 }
                 catch
                 {
-                    category = nameorder == 0 ? Addr[0][0].FirstName : Addr[0][0].LastName;
+                    category = nameorder == Order.First_Last ? Addr[0][0].FirstName : Addr[0][0].LastName;
                 }
 
                 bool useGroup = false;
@@ -332,8 +332,8 @@ namespace iPhBook
         //設定
         public string init_skin_path = "\\My Documents\\iPhBook";
         public bool init_auto_close = true;
-        public int init_up_key = 38;
-        public int init_down_key = 40;
+        public int init_up_key = (int)Keys.Up;
+        public int init_down_key = (int)Keys.Down;
         public int init_enter_key;
         public int init_back_key;
         public int init_lr_sense = 3;
@@ -661,7 +661,7 @@ namespace iPhBook
 
 								string nameStr;
 
-								nameStr = nameorder == 0 ? abook.FirstName + " " + abook.LastName : abook.LastName + " " + abook.FirstName;
+								nameStr = nameorder == Order.First_Last ? abook.FirstName + " " + abook.LastName : abook.LastName + " " + abook.FirstName;
 								
 								string newStr = nameStr;
 								while (Convert.ToInt32(g.MeasureString(nameStr + "...", NameFont).Width) > (460 - picw))
@@ -1887,7 +1887,7 @@ namespace iPhBook
 						sel_name = contact.LastName + " " + contact.FirstName;
 
 						//よみがな
-						string nameStr = nameorder == 0 ? contact.YomiFirstName + " " + contact.YomiLastName : contact.YomiLastName + " " + contact.YomiFirstName;
+						string nameStr = nameorder == Order.First_Last ? contact.YomiFirstName + " " + contact.YomiLastName : contact.YomiLastName + " " + contact.YomiFirstName;
 						string newStr = nameStr;
 						while (Convert.ToInt32(g.MeasureString(nameStr + "...", NameFont).Width) > limit)
 						{
@@ -1898,7 +1898,7 @@ namespace iPhBook
 							g.DrawString(newStr, FuriganaFont, NameBrush, No_Photo_Image2.Width + skin_address_left + margin, skin_picture_margin + margin + Convert.ToInt32(g.MeasureString(newStr, NameFont).Height));
 
 						//名前
-						nameStr = nameorder == 0 ? contact.FirstName + " " + contact.LastName : contact.LastName + " " + contact.FirstName;
+						nameStr = nameorder == Order.First_Last ? contact.FirstName + " " + contact.LastName : contact.LastName + " " + contact.FirstName;
 						newStr = nameStr;
 						while (Convert.ToInt32(g.MeasureString(nameStr + "...", NameFont).Width) > limit)
 						{
