@@ -500,8 +500,7 @@ namespace iPhBook
 		}
 		
 
-		Bitmap temp_Image;
-		temp_Image = new Bitmap(ClientSize.Width, ClientSize.Height);
+		Bitmap temp_Image = new Bitmap(ClientSize.Width, ClientSize.Height);
 		Graphics tg = Graphics.FromImage(temp_Image);
 		double rx = (double)ClientSize.Width / 240;
 		
@@ -659,9 +658,7 @@ namespace iPhBook
 									g.DrawImage(abook.PhotoImage, cnt, y + ny);
 								}
 
-								string nameStr;
-
-								nameStr = nameorder == Order.First_Last ? abook.FirstName + " " + abook.LastName : abook.LastName + " " + abook.FirstName;
+								string nameStr = nameorder == Order.First_Last ? abook.FirstName + " " + abook.LastName : abook.LastName + " " + abook.FirstName;
 								
 								string newStr = nameStr;
 								while (Convert.ToInt32(g.MeasureString(nameStr + "...", NameFont).Width) > (460 - picw))
@@ -759,8 +756,7 @@ namespace iPhBook
 				{
 					try
 					{
-						int cnt;
-						cnt = scVGA ? 960 : (scSQ ? 640 : 480);
+						int cnt = scVGA ? 960 : (scSQ ? 640 : 480);
 						if (s_x < cnt)
 						{
 							g.DrawImage(Off_Image2, cnt, Grid_Image4.Height + sel_pos_y);
