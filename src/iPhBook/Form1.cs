@@ -689,26 +689,26 @@ namespace iPhBook
 								g.FillRectangle(IndexBrush_R, cnt + ClientSize.Width - 32 / offset, 4 + Grid_Image4.Height, cnt + 28 / offset, ClientSize.Height - 8 - Grid_Image4.Height);
 							}
 							
+							int fs = skin_index_fontsize;
+							Font IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
+							int h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
+							int h3 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count;
+							while (h2 > h3)
+							{
+								fs--;
+								IndexFont.Dispose();
+								IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
+								h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
+							}
+							
 							//インデックスを座標位置を変換
 							foreach (char cc in scroll_index[j])
 							{
 								int cnt2 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count * tn + 8;
-								
-								int fs = skin_index_fontsize;
-								Font IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
-								int h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
-								int h3 = (ClientSize.Height - 16 - Grid_Image4.Height) / scroll_index[j].Count;
-								while (h2 > h3)
-								{
-									fs--;
-									IndexFont.Dispose();
-									IndexFont = new Font(skin_fontname, fs, FontStyle.Bold);
-									h2 = Convert.ToInt32(g.MeasureString("A", IndexFont).Height);
-								}
 								g.DrawString(cc.ToString(), IndexFont, IndexBrush_N, cnt + ClientSize.Width - 28 / offset, cnt2 + Grid_Image4.Height);
-								IndexFont.Dispose();
 								tn++;
 							}
+							IndexFont.Dispose();
 						}
 						
 						if (j == 0)
